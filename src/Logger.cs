@@ -91,8 +91,9 @@ namespace Belvitec.Library
                     }
                     catch
                     {
-                        // A failure to open the file is only queued as a Fatal entry; sw still
-                        // points at the closed writer.
+                        // A failure to open the file is queued as a Fatal entry, and the logger
+                        // goes on without a file, as after CloseFile.
+                        sw = null;
                         this.Fatal("Failed to create streamwriter with path: " + path);
                     }
                 }
@@ -176,8 +177,8 @@ namespace Belvitec.Library
         }
 
         /// <summary>
-        /// Walks from the newest entry toward the older ones, stopping just before limit. The First
-        /// node itself is never checked, so its level only matters through the walk's start.
+        /// Walks from the newest entry toward the older ones, stopping just before limit; a null
+        /// limit stops before the oldest entry.
         /// </summary>
         public LogItem GetLast(LinkedListNode<LogItem> limit, LogLevel level = LogLevel.All)
         {
@@ -191,17 +192,12 @@ namespace Belvitec.Library
                 if (limit == null)
                     limit = Log.Last;
 
-                while (node.Next != null)
+                while (node != null && node != limit)
                 {
-                    if (node.Next == limit)
-                        break;
-                    else
-                    {
-                        node = node.Next;
+                    if (node.Value.Level == level)
+                        return node.Value;
 
-                        if (node.Value.Level == level)
-                            return node.Value;
-                    }
+                    node = node.Next;
                 }
             }
 
@@ -258,12 +254,12 @@ namespace Belvitec.Library
                 {
                     td.Add(node.Value);
 
-                    while (node.Next != null)
+                    while (node.Previous != null)
                     {
                         if (td.Count > num)
                             break;
 
-                        node = node.Next;
+                        node = node.Previous;
 
                         if (HasChat && node.Value.Mode == LogMode.Message)
                             td.Add(node.Value);
