@@ -190,7 +190,7 @@ namespace Belvitec.Library
             else if (data.StartsWith("0x"))
                 return Convert.ToInt32(data, 16);
             else if (data.StartsWith("0b"))
-                return Convert.ToInt32(data, 2);
+                return Convert.ToInt32(data.Substring(2), 2);
             else if (data.StartsWith("@"))  // @ = literal string
                 return data.TrimStart('@');
             else

@@ -38,7 +38,7 @@ namespace Belvitec.Library
         /// <summary>
         /// Only this overload sets a non-default type; the text is left empty.
         /// </summary>
-        public UiUpdate(UiType c, int o) { Constructor(c, DateTime.Now.ToString("HH:mm:ss:ffff"), "", 0, o);  }
+        public UiUpdate(UiType c, int o) { Constructor(c, "", DateTime.Now.ToString("HH:mm:ss:ffff"), 0, o);  }
 
         private void Constructor(string s, string t) { Constructor(UiType.Default, s, t, 0, 0); }
         private void Constructor(int v, string t) { Constructor(UiType.Default, "", t, v, 0); }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Belvitec.Library;
 using Xunit;
@@ -55,6 +56,25 @@ namespace Belvitec.Library.Tests
             value.Size = 4;
             Assert.Equal("01 02 00 00", value.ParamValue);
             Assert.Equal("01 02 00 00", value.Default);
+        }
+
+        [Fact]
+        public void DataReadsEachKindOfValue()
+        {
+            FlashConfigValue value = new FlashConfigValue(0);
+            Assert.Equal(0, value.Data());
+
+            value.Value = "0x1F";
+            Assert.Equal(31, value.Data());
+            value.Value = "0b101";
+            Assert.Equal(5, value.Data());
+            value.Value = "42";
+            Assert.Equal(42, value.Data());
+            Assert.Equal(typeof(int), value.ValueType);
+
+            value.Value = "@abc";
+            Assert.Equal("abc", value.Data());
+            Assert.Equal(typeof(string), value.ValueType);
         }
     }
 }
