@@ -51,6 +51,11 @@ namespace Belvitec.Example
             }
             Console.WriteLine("Log file:");
             Console.Write(File.ReadAllText(logPath));
+
+            MergedAssembliesSearchBinder binder = new MergedAssembliesSearchBinder();
+            Console.WriteLine("Bound: " + binder.BindToType("OldLib, Version=0.9.0.0", "Belvitec.Library.RecFrame"));
+            Console.WriteLine("Bound: " + binder.BindToType("OldLib, Version=0.9.0.0",
+                "System.Collections.Generic.List`1[[Belvitec.Library.RecHeader, OldLib, Version=0.9.0.0, Culture=neutral, PublicKeyToken=null]]"));
         }
     }
 }

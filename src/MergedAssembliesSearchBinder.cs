@@ -10,7 +10,7 @@ namespace Belvitec.Library
     /// Resolves saved type names against the entry assembly and the referenced assemblies by name,
     /// so data written by an earlier build can still be read.
     /// </summary>
-    sealed class MergedAssembliesSearchBinder : SerializationBinder
+    public sealed class MergedAssembliesSearchBinder : SerializationBinder
     {
         public override Type BindToType(string assemblyName, string typeName)
         {
