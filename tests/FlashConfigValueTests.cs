@@ -23,13 +23,19 @@ namespace Belvitec.Library.Tests
             Assert.Equal("2C 01 00", value.ParamValue);
         }
 
-        [Fact]
-        public void ArrayRoundTripsInHexAndDecimal()
+        private static FlashConfigValue HexArray(string text)
         {
             FlashConfigValue value = new FlashConfigValue(0);
             value.Mode = FlashConfigDataMode.Array;
             value.Disp = true;
-            value.ParamValue = "0A FF 01";
+            value.ParamValue = text;
+            return value;
+        }
+
+        [Fact]
+        public void ArrayRoundTripsInHexAndDecimal()
+        {
+            FlashConfigValue value = HexArray("0A FF 01");
             Assert.Equal("0A FF 01", value.ParamValue);
 
             value.Disp = false;
@@ -41,10 +47,7 @@ namespace Belvitec.Library.Tests
         [Fact]
         public void DefaultsAreCopiedBothWaysAndSizePadsBothLists()
         {
-            FlashConfigValue value = new FlashConfigValue(0);
-            value.Mode = FlashConfigDataMode.Array;
-            value.Disp = true;
-            value.ParamValue = "01 02";
+            FlashConfigValue value = HexArray("01 02");
             value.SetDefault();
             value.ClrValues();
             Assert.Empty(value.RealData);
