@@ -108,10 +108,10 @@ namespace Belvitec.Library
             }
             else if (type == FlashConfigDataMode.Integer)
             {
-                // The text is parsed as a signed 32-bit decimal, then padded with zeros or cut to
-                // Size bytes. With Size 2, "300" gives 2C 01, and 70000 keeps only its low two
-                // bytes.
-                tmp = BitConverter.GetBytes(Convert.ToInt32(value)).ToList();
+                // The text is parsed as a signed 32-bit number in the base Disp picks for display,
+                // then padded with zeros or cut to Size bytes. With Size 2, "300" gives 2C 01, and
+                // 70000 keeps only its low two bytes.
+                tmp = BitConverter.GetBytes(Convert.ToInt32(value, (Disp == true) ? 16 : 10)).ToList();
 
                 while (this.size > tmp.Count)
                     tmp.Add(0);

@@ -17,6 +17,8 @@ namespace Belvitec.Library.Tests
             Assert.Equal("300", value.ParamValue);
             value.Disp = true;
             Assert.Equal("12C", value.ParamValue);
+            value.ParamValue = "12C";
+            Assert.Equal(new List<byte> { 0x2C, 0x01 }, value.RealData);
 
             value.Size = 3;
             Assert.Equal("2C 01 00", value.ParamValue);
