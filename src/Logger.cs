@@ -57,16 +57,16 @@ namespace Belvitec.Library
 
         public void CloseFile()
         {
-            if (sw != null)
+            // Flush, Close and setting sw to null all run under the lock, so no writer is mid-line
+            // and Add skips file output from then on.
+            lock (sema)
             {
-                sw.Flush();
-                // Close runs under the lock, so no writer is mid-line, and sw is set to null
-                // afterwards so Add skips file output.
-                lock (sema)
+                if (sw != null)
                 {
+                    sw.Flush();
                     sw.Close();
+                    sw = null;
                 }
-                sw = null;
             }
         }
 
@@ -127,8 +127,8 @@ namespace Belvitec.Library
             while(!Queue.IsEmpty)
             {
                 LogItem Log = null;
-                Queue.TryDequeue(out Log);
-                Add(Log);
+                if (Queue.TryDequeue(out Log))
+                    Add(Log);
             }
 
             try
