@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Xml.Serialization;
-using static Belvitec.Library.RcpDefines;
 
 namespace Belvitec.Library
 {
