@@ -126,9 +126,8 @@ namespace Belvitec.Library
             // order they were logged.
             while(!Queue.IsEmpty)
             {
-                LogItem Log = null;
-                if (Queue.TryDequeue(out Log))
-                    Add(Log);
+                if (Queue.TryDequeue(out LogItem item))
+                    Add(item);
             }
 
             try
@@ -231,7 +230,7 @@ namespace Belvitec.Library
                         if (node.Value.Level == LogLevel.UsbData)
                             td.Add(node.Value);
                     }
-                    else if ((byte)node.Value.Level <= (byte)level)
+                    else if (node.Value.Level <= level)
                         td.Add(node.Value);
                 }
 
@@ -268,7 +267,7 @@ namespace Belvitec.Library
                             if (node.Value.Level == LogLevel.UsbData)
                                 td.Add(node.Value);
                         }
-                        else if ((byte)node.Value.Level <= (byte)level)
+                        else if (node.Value.Level <= level)
                             td.Add(node.Value);
                     }
                 }
