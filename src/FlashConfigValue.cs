@@ -21,7 +21,7 @@ namespace Belvitec.Library
         private string data;
         private string original;
         private int size;
-        private FlashConfigDataMode type;
+        private FlashConfigDataMode mode;
 
         public Boolean Disp;
         private List<byte> _data, _default;
@@ -58,13 +58,13 @@ namespace Belvitec.Library
 
         private string GetRealData(List<byte> data)
         {
-            if (type == FlashConfigDataMode.String)
+            if (mode == FlashConfigDataMode.String)
             {
                 // String values are shown with a leading "@" so the text can be told apart from
                 // numbers; the setter strips it again.
                 return "@"+Encoding.ASCII.GetString(data.ToArray());
             }
-            else if (type == FlashConfigDataMode.Integer)
+            else if (mode == FlashConfigDataMode.Integer)
             {
                 try
                 {
@@ -91,11 +91,11 @@ namespace Belvitec.Library
         {
             List<byte> tmp = new List<byte>();
 
-            if (type == FlashConfigDataMode.String)
+            if (mode == FlashConfigDataMode.String)
             {
                 tmp = Encoding.ASCII.GetBytes(value.TrimStart('@')).ToList();
             }
-            else if (type == FlashConfigDataMode.Array)
+            else if (mode == FlashConfigDataMode.Array)
             {
                 var ary = value.Split(' ');
                 foreach (var e in ary)
@@ -106,7 +106,7 @@ namespace Belvitec.Library
                     tmp.Add(Convert.ToByte(e, (Disp == true) ? 16 : 10));
                 }
             }
-            else if (type == FlashConfigDataMode.Integer)
+            else if (mode == FlashConfigDataMode.Integer)
             {
                 // The text is parsed as a signed 32-bit number in the base Disp picks for display,
                 // then padded with zeros or cut to Size bytes. With Size 2, "300" gives 2C 01, and
@@ -119,7 +119,7 @@ namespace Belvitec.Library
                 if (this.size < tmp.Count)
                     tmp.RemoveRange(this.size, tmp.Count - this.size);
             }
-            else if (type == FlashConfigDataMode.Float)
+            else if (mode == FlashConfigDataMode.Float)
             {
                 // Float always yields 4 bytes, whatever Size is.
                 tmp = BitConverter.GetBytes(Convert.ToSingle(value)).ToList();
@@ -167,7 +167,7 @@ namespace Belvitec.Library
                 }
             }
         }
-        public FlashConfigDataMode Mode { get { return type; } set { type = value; } }
+        public FlashConfigDataMode Mode { get { return mode; } set { mode = value; } }
         public Type ValueType
         {
             get
@@ -222,7 +222,7 @@ namespace Belvitec.Library
             this.original = "";
             this.description = "{Unset}";
             this.size = 1;
-            this.type = FlashConfigDataMode.Integer;
+            this.mode = FlashConfigDataMode.Integer;
             _data = new List<byte>();
             _data.Add(0);
 
