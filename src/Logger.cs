@@ -124,10 +124,9 @@ namespace Belvitec.Library
         {
             // Flush drains the queue in FIFO order, so entries reach the list and file in the
             // order they were logged.
-            while(!Queue.IsEmpty)
+            while (Queue.TryDequeue(out LogItem item))
             {
-                if (Queue.TryDequeue(out LogItem item))
-                    Add(item);
+                Add(item);
             }
 
             try
